@@ -17,13 +17,11 @@ namespace BepInEx
     {
         public string GUID { get; }
         public string Name { get; }
-        public string Version { get; }
 
         public BepInPlugin(string GUID, string Name, string Version)
         {
             this.GUID = GUID;
             this.Name = Name;
-            this.Version = Version;
         }
     }
 
@@ -155,21 +153,21 @@ namespace BepInEx.Logging
 {
     public class ManualLogSource
     {
-        public string SourceName { get; }
+        private readonly string sourceName;
 
         public ManualLogSource(string sourceName)
         {
-            SourceName = sourceName;
+            this.sourceName = sourceName;
         }
 
         public void LogWarning(object data)
         {
-            Console.WriteLine("[Warning:" + SourceName + "] " + data);
+            Console.WriteLine("[Warning:" + sourceName + "] " + data);
         }
 
         public void LogError(object data)
         {
-            Console.WriteLine("[Error  :" + SourceName + "] " + data);
+            Console.WriteLine("[Error  :" + sourceName + "] " + data);
         }
     }
 }

@@ -61,12 +61,16 @@ namespace Tests
 
         /// <summary>
         /// Fills the catalog with a new Bandit2Body, starts the plugin, makes the catalog available
-        /// and gives back Bandit2Body's skins as the catalog holds them.
+        /// (before the start, if asked) and gives back Bandit2Body's skins as the catalog holds them.
         /// </summary>
-        private static SkinDef[] StartWithBandit2Body()
+        private static SkinDef[] StartWithBandit2Body(bool catalogBeforeStart = false)
         {
             GameObject body = Example.Program.BuildBandit2Body();
             BodyCatalog.SetBodyPrefabs(new[] { body });
+            if (catalogBeforeStart)
+            {
+                BodyCatalog.availability.MakeAvailable();
+            }
             StartPlugin();
             BodyCatalog.availability.MakeAvailable();
             return BodyCatalog.skins[(int)BodyCatalog.FindBodyIndex(body)];
@@ -178,16 +182,8 @@ namespace Tests
         public void SkinMaterialsEndWithTheGameShader(bool catalogBeforeStart, bool accessory)
         {
             WriteConfig(AccessoryOn.Replace("true", accessory.ToString()));
-            GameObject body = Example.Program.BuildBandit2Body();
-            BodyCatalog.SetBodyPrefabs(new[] { body });
-            if (catalogBeforeStart)
-            {
-                BodyCatalog.availability.MakeAvailable();
-            }
-            StartPlugin();
-            BodyCatalog.availability.MakeAvailable();
 
-            SkinDef[] added = BodyCatalog.skins[(int)BodyCatalog.FindBodyIndex(body)].Skip(2).ToArray();
+            SkinDef[] added = StartWithBandit2Body(catalogBeforeStart).Skip(2).ToArray();
             Assert.Equal(accessory ? 10 : 9, added.Select(skin => skin.rendererInfos[0].defaultMaterial).Distinct().Count());
             Assert.All(added.SelectMany(skin => skin.rendererInfos), info => Assert.Equal("Hopoo Games/Deferred/Standard", info.defaultMaterial.shader.name));
         }

@@ -55,7 +55,7 @@ namespace BepInEx.Configuration
 {
     /// <summary>
     /// A file of sections, "key = value" lines and "#" comments. Bind takes the file's value where
-    /// it has one, and writes every bound entry back.
+    /// it has one that parses, and writes every bound entry back.
     /// </summary>
     public class ConfigFile
     {
@@ -92,7 +92,15 @@ namespace BepInEx.Configuration
             string text;
             if (fileValues.TryGetValue(section + "\n" + key, out text))
             {
-                entry.Value = (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+                try
+                {
+                    entry.Value = (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+                }
+                catch (FormatException)
+                {
+                    // A value that does not parse, such as "0" for a bool, keeps the default, so
+                    // a slip in the file does not stop the plugin loading.
+                }
             }
             entries.Add(entry);
             Save();

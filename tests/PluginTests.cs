@@ -101,6 +101,12 @@ namespace Tests
 
             Assert.True(UESTrooperBanditSkinPlugin.enableAccessory.Value);
             Assert.Contains("popular game = True", File.ReadAllText(ConfigPath));
+
+            // A value that does not parse keeps the default instead of stopping the plugin.
+            File.WriteAllText(ConfigPath, written.Replace("popular game = False", "popular game = 0"));
+            StartPlugin();
+
+            Assert.False(UESTrooperBanditSkinPlugin.enableAccessory.Value);
         }
 
         [Fact]

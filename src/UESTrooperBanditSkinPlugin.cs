@@ -283,8 +283,8 @@ namespace UESTrooperBanditSkin
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
                 // A missing body prefab, ModelLocator or ModelSkinController ends up in the catch
                 // below with no field label.
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 // includeInactive is true, so inactive renderers are counted too. The indices 0 to
@@ -450,8 +450,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -591,8 +591,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -732,8 +732,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -873,8 +873,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1014,8 +1014,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1155,8 +1155,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1296,8 +1296,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1437,8 +1437,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1587,8 +1587,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1737,8 +1737,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -1885,8 +1885,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2033,8 +2033,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2181,8 +2181,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2329,8 +2329,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2477,8 +2477,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2626,8 +2626,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2774,8 +2774,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);
@@ -2931,8 +2931,8 @@ namespace UESTrooperBanditSkin
             {
                 // Get modelSkinController
                 GameObject bodyPrefab = BodyCatalog.FindBodyPrefab(bodyName);
-                ModelLocator component = bodyPrefab.GetComponent<ModelLocator>();
-                GameObject model = component.modelTransform.gameObject;
+                ModelLocator modelLocator = bodyPrefab.GetComponent<ModelLocator>();
+                GameObject model = modelLocator.modelTransform.gameObject;
                 ModelSkinController skinController = model.GetComponent<ModelSkinController>();
 
                 Renderer[] rendererInfos = model.GetComponentsInChildren<Renderer>(true);

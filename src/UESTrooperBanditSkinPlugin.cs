@@ -114,7 +114,7 @@ namespace UESTrooperBanditSkin
             }
             // BodyCatalogInit runs once the body catalog is ready, because every Add method looks
             // up the body prefab and writes to BodyCatalog.skins.
-            BodyCatalog.availability.CallWhenAvailable(new Action(BodyCatalogInit));
+            BodyCatalog.availability.CallWhenAvailable(BodyCatalogInit);
             // Hooks Language.LoadStrings so the display names are set again each time a language's
             // strings are loaded.
             HookEndpointManager.Add(typeof(Language).GetMethod("LoadStrings"), new Action<Action<Language>, Language>(LanguageLoadStrings));
@@ -247,7 +247,7 @@ namespace UESTrooperBanditSkin
                 if (enableDoppelHunterSkin.Value) AddBandit2BodyUESTrooperBanditHunterSkinDefSkin();
                 if (enableDoppelEngineerSkin.Value) AddBandit2BodyUESTrooperBanditEngineerSkinDefSkin();
                 if (enableDesperadoSkin.Value) AddBandit2BodyUESTrooperBanditDesperadoSkinDefSkin();
-            };
+            }
             // enableCandySkin is read only inside this branch. While enableAccessory is false, the
             // Candy flag has no effect.
             if (enableAccessory.Value)
